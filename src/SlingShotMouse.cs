@@ -47,7 +47,7 @@ public class SlingShotMouse : MonoBehaviour
 
         if (Input.GetMouseButtonDown(1))
         {
-            EndPoint.position = Input.mousePosition;
+            EndPoint.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10.0f));
         }
 
         Vector3 mousePos = Input.mousePosition;

@@ -43,8 +43,8 @@ public static class Example
         if (a.Length == 0) return;
         float F(int i) => float.Parse(a[i], CultureInfo.InvariantCulture);
         Vector3 Screen() => Camera.main.WorldToScreenPoint(new Vector3(F(1), F(2)));
-        var target = a[0] is "click" or "hover" or "leave" or "slide" ? Find(a[1]) : null;
-        if (a[0] is "click" or "hover" or "leave" or "slide" && target == null)
+        GameObject target = null;
+        if (a[0] is "click" or "hover" or "leave" or "slide" && (target = Find(a[1])) == null)
         {
             Console.WriteLine("no active object " + a[1]);
             return;

@@ -70,7 +70,7 @@ public class MenuTests : GameTest
     [Fact]
     public void BackgroundFillsTheView()
     {
-        Run("show");
+        Run("wait 0.02");
         var background = Find("Background").transform;
         Assert.Equal(2, background.localScale.x, 0.01);
         Assert.Equal(Vector3.zero, background.position);

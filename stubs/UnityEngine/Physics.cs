@@ -27,7 +27,8 @@ namespace UnityEngine
     {
         public Vector2 size = Vector2.one;
 
-        Vector2 Half => new Vector2(MathF.Abs(size.x * transform.localScale.x), MathF.Abs(size.y * transform.localScale.y)) / 2;
+        internal Vector2 WorldSize => new Vector2(MathF.Abs(size.x * transform.localScale.x), MathF.Abs(size.y * transform.localScale.y));
+        Vector2 Half => WorldSize / 2;
         Vector2 ToLocal(Vector2 v) => Transform.Turn(v, -transform.eulerAngles.z);
 
         internal bool Contains(Vector2 point)
@@ -76,8 +77,7 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            var box = GetComponent<BoxCollider2D>();
-            var size = box == null ? Vector2.one : new Vector2(box.size.x * transform.localScale.x, box.size.y * transform.localScale.y);
+            var size = GetComponent<BoxCollider2D>()?.WorldSize ?? Vector2.one;
             float inertia = mass * (size.x * size.x + size.y * size.y) / 12, damping = 1 / (1 + drag * dt);
             velocity = (velocity + (force / mass + Physics2D.gravity * gravityScale) * dt) * damping;
             angularVelocity = (angularVelocity + torque / inertia * dt * 180 / MathF.PI) * damping;

@@ -54,7 +54,7 @@ public class RopeManager : MonoBehaviour
         }
         set
         {
-            isCanCreatRope = value;
+            // The value follows count and maxCount, so an assignment changes nothing.
         }
     }
 

@@ -144,7 +144,7 @@ public class SlingShotMouse : MonoBehaviour
 
             // The cursor overrides both points of this link after the correction. The first and
             // last links are excluded so the pinned ends stay put.
-            if (moveToMouse && indexMousePos > 0 && indexMousePos < segmentLength - 1 && i == indexMousePos)
+            if (moveToMouse && indexMousePos > 0 && indexMousePos < segmentLength - 2 && i == indexMousePos)
             {         
                 RopeSegment firstSegMouse = ropeSegments[i];
                 RopeSegment secondSegMouse = ropeSegments[i + 1];

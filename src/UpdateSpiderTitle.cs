@@ -26,21 +26,20 @@ public class UpdateSpiderTitle : MonoBehaviour,IPointerEnterHandler,IPointerExit
         setv = spiderSelect.sizeDelta.x;
         if (gameObject.name == "StartBtn"){
             
-            // Kills every DOTween tween in the game, not only this highlight, so running loops
-            // such as pulses or swings stop too.
-            DOTween.KillAll();
-            DOTween.To(()=>setv,x=>setv = x,660,0.5f).OnUpdate(()=>{
+            // Kills only the highlight's tweens, so running loops such as pulses or swings go on.
+            spiderSelect.DOKill();
+            DOTween.To(()=>setv,x=>setv = x,660,0.5f).SetTarget(spiderSelect).OnUpdate(()=>{
                     spiderSelect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,setv);
                 });
         }else if (gameObject.name == "HelpBtn"){
-            DOTween.KillAll();
-            DOTween.To(()=>setv,x=>setv = x,535,0.5f).OnUpdate(()=>{
+            spiderSelect.DOKill();
+            DOTween.To(()=>setv,x=>setv = x,535,0.5f).SetTarget(spiderSelect).OnUpdate(()=>{
                     spiderSelect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,setv);
                 });
         }else{
-            DOTween.KillAll();
+            spiderSelect.DOKill();
             // Any button name other than StartBtn or HelpBtn gets the widest setting, 785.
-            DOTween.To(()=>setv,x=>setv = x,785,0.5f).OnUpdate(()=>{
+            DOTween.To(()=>setv,x=>setv = x,785,0.5f).SetTarget(spiderSelect).OnUpdate(()=>{
                 spiderSelect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,setv);
             });
         }
@@ -50,9 +49,9 @@ public class UpdateSpiderTitle : MonoBehaviour,IPointerEnterHandler,IPointerExit
     public void OnPointerExit(PointerEventData eventData)
     {
         // 鼠标移出时，的时候需要做的逻辑
-        DOTween.KillAll();
+        spiderSelect.DOKill();
         // Every button shrinks back to the same resting width of 200.
-        DOTween.To(()=>setv,x=>setv = x,200,0.5f).OnUpdate(()=>{
+        DOTween.To(()=>setv,x=>setv = x,200,0.5f).SetTarget(spiderSelect).OnUpdate(()=>{
                     spiderSelect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,setv);
                 });
     }

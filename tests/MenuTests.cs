@@ -56,7 +56,7 @@ public class MenuTests : GameTest
     [InlineData("StartBtn", 660)]
     [InlineData("HelpBtn", 535)]
     [InlineData("ExitBtn", 785)]
-    public void HoverWidensTheHighlightAndLeaveShrinksIt(string button, float width)
+    public void HoverWidensTheHighlightAndLeaveShrinksItWhileTheDecorationSwings(string button, float width)
     {
         var highlight = Get<RectTransform>("Highlight");
         Run("hover " + button, "wait 0.24");
@@ -65,6 +65,9 @@ public class MenuTests : GameTest
         Assert.Equal(width, highlight.sizeDelta.x, 0.01);
         Run("leave " + button, "wait 0.5");
         Assert.Equal(200, highlight.sizeDelta.x, 0.01);
+        var swing = Find("Decoration").transform.eulerAngles.z;
+        Run("wait 0.1");
+        Assert.NotEqual(swing, Find("Decoration").transform.eulerAngles.z);
     }
 
     [Fact]

@@ -21,6 +21,7 @@ namespace DG.Tweening
         public Tween SetEase(Ease ease) { this.ease = ease; return this; }
         /// <summary>-1 repeats forever.</summary>
         public Tween SetLoops(int loops, LoopType loopType) { this.loops = loops; this.loopType = loopType; return this; }
+        public Tween SetTarget(object target) { this.target = target; return this; }
         public Tween OnUpdate(TweenCallback action) { onUpdate = action; return this; }
         public Tween OnComplete(TweenCallback action) { onComplete = action; return this; }
 

@@ -65,9 +65,10 @@ public class MenuTests : GameTest
         Assert.Equal(width, highlight.sizeDelta.x, 0.01);
         Run("leave " + button, "wait 0.5");
         Assert.Equal(200, highlight.sizeDelta.x, 0.01);
-        var swing = Find("Decoration").transform.eulerAngles.z;
+        var decoration = Find("Decoration").transform;
+        var swing = decoration.eulerAngles.z;
         Run("wait 0.1");
-        Assert.NotEqual(swing, Find("Decoration").transform.eulerAngles.z);
+        Assert.NotEqual(swing, decoration.eulerAngles.z);
     }
 
     [Fact]

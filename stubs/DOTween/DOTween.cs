@@ -50,7 +50,7 @@ namespace DG.Tweening
         static GameObject runner;
 
         public static Tween To(Func<float> getter, Action<float> setter, float endValue, float duration) =>
-            Add(null, getter(), endValue, duration, (a, b, p) => a + (b - a) * p, setter);
+            Add(null, getter(), endValue, duration, ShortcutExtensions.Lerp, setter);
 
         public static int KillAll()
         {
@@ -89,7 +89,7 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         static Vector3 Lerp(Vector3 a, Vector3 b, float p) => a + (b - a) * p;
-        static float Lerp(float a, float b, float p) => a + (b - a) * p;
+        internal static float Lerp(float a, float b, float p) => a + (b - a) * p;
         static Color Lerp(Color a, Color b, float p) => new Color(Lerp(a.r, b.r, p), Lerp(a.g, b.g, p), Lerp(a.b, b.b, p), Lerp(a.a, b.a, p));
 
         public static Tween DOScale(this Transform t, Vector3 endValue, float duration) => DOTween.Add(t, t.localScale, endValue, duration, Lerp, v => t.localScale = v);

@@ -82,7 +82,7 @@ public class RopeManager : MonoBehaviour
         // whether a new shot can start.
         CreateLine();
 
-        Collider2D coll2 = null;
+        Collider2D hitCollider = null;
 
         // Hides every highlight except the dragged thread's. The hover check below shows the one
         // under the cursor again.
@@ -101,11 +101,11 @@ public class RopeManager : MonoBehaviour
             }
             
         }
-        coll2 = Physics2D.OverlapPoint((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition));
+        hitCollider = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
 
-        if (coll2 != null && coll2.gameObject.layer == LayerMask.NameToLayer("Rope"))
+        if (hitCollider != null && hitCollider.gameObject.layer == LayerMask.NameToLayer("Rope"))
         {
-            coll2.transform.GetComponent<LineColliderUpdater>().SelectLine(true);
+            hitCollider.transform.GetComponent<LineColliderUpdater>().SelectLine(true);
         }
 
 
@@ -113,12 +113,12 @@ public class RopeManager : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
 
-            coll2 = Physics2D.OverlapPoint((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition));
-            if (coll2 != null && coll2.gameObject.layer == LayerMask.NameToLayer("Rope"))
+            hitCollider = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
+            if (hitCollider != null && hitCollider.gameObject.layer == LayerMask.NameToLayer("Rope"))
             {
                 controllerState = ControllerState.SelectLine;
-                LineColliderUpdater colliderUpdater = coll2.transform.GetComponent<LineColliderUpdater>();
-                buffColliderUpdate = coll2.transform.GetComponent<LineColliderUpdater>();
+                LineColliderUpdater colliderUpdater = hitCollider.transform.GetComponent<LineColliderUpdater>();
+                buffColliderUpdate = hitCollider.transform.GetComponent<LineColliderUpdater>();
                 preSelectMousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 preSelectMousePosition.z = 0;
                 // Points from the drawn end back to start; dragging along it gives positive
@@ -140,7 +140,7 @@ public class RopeManager : MonoBehaviour
             if (controllerState == ControllerState.SelectLine&& preSelectObj!=null)
             {
                 positiveDirection = buffColliderUpdate.lineRenderer.GetPosition(0) - buffColliderUpdate.lineRenderer.GetPosition(1);
-                calculateExceptiona(preSelectObj);
+                calculateExpectation(preSelectObj);
                 // Called every held frame. PlayEffectMusic returns early while the same looping
                 // clip plays, so the sound does not restart.
                 GameSceneManager.Instance.PlayEffectMusic(MusicName.拉扯循环音效,true);
@@ -163,10 +163,10 @@ public class RopeManager : MonoBehaviour
             {
                 if (Input.GetTouch(0).tapCount == 2)
                 {
-                    coll2 = Physics2D.OverlapPoint((Vector2)Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position));
-                    if (coll2 != null && coll2.gameObject.layer == LayerMask.NameToLayer("Rope"))
+                    hitCollider = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position));
+                    if (hitCollider != null && hitCollider.gameObject.layer == LayerMask.NameToLayer("Rope"))
                     {
-                        LineColliderUpdater colliderUpdater = coll2.transform.GetComponent<LineColliderUpdater>();
+                        LineColliderUpdater colliderUpdater = hitCollider.transform.GetComponent<LineColliderUpdater>();
                         cutLine(colliderUpdater.lineObj);
                     }
                 }
@@ -193,9 +193,9 @@ public class RopeManager : MonoBehaviour
         }
         if (Input.GetMouseButtonDown(0))
         {
-            Collider2D fitstCollider2D = Physics2D.OverlapPoint((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition));
+            Collider2D pressedCollider = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
 
-            if (fitstCollider2D != null&&fitstCollider2D.CompareTag("StartRopeWall"))
+            if (pressedCollider != null&&pressedCollider.CompareTag("StartRopeWall"))
             {
                 isDragStart = true;
                 start = Camera.main.ScreenToWorldPoint(Input.mousePosition);
@@ -268,10 +268,10 @@ public class RopeManager : MonoBehaviour
     /// Running tweens are killed first so a repeat restarts the fade and grow from full opacity and
     /// unit scale.
     /// </summary>
-    public void DonotCreatRope(Vector3 positon)
+    public void DonotCreatRope(Vector3 position)
     {
         x.SetActive(true);
-        x.transform.position = positon;
+        x.transform.position = position;
         x.transform.localScale = Vector3.one;
         SpriteRenderer spriteRenderer = x.GetComponent<SpriteRenderer>();
         spriteRenderer.DOKill() ;
@@ -286,22 +286,22 @@ public class RopeManager : MonoBehaviour
     /// 计算延长拉长多少，舍弃掉能量值
     /// </summary>
     /// <param name="ropeObj"></param>
-    void calculateExceptiona(RopeLineObj ropeObj)
+    void calculateExpectation(RopeLineObj ropeObj)
     {
-        Vector3 worldVectorB = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        worldVectorB.z = 0;
+        Vector3 mouseWorldPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        mouseWorldPosition.z = 0;
 
-        float angle = Vector3.Angle(positiveDirection, worldVectorB - preSelectMousePosition);
+        float angle = Vector3.Angle(positiveDirection, mouseWorldPosition - preSelectMousePosition);
 
         // strength is the drag's projection onto positiveDirection. A 2-unit drag at 60° gives 1;
         // with dragK 0.5 the target shrinks by 0.5.
-        float strength = Vector3.Magnitude(worldVectorB - preSelectMousePosition) * Mathf.Cos(angle / 180 * Mathf.PI);
+        float strength = Vector3.Magnitude(mouseWorldPosition - preSelectMousePosition) * Mathf.Cos(angle / 180 * Mathf.PI);
         ropeObj.SetTartgetLong(bufftargetLong - strength * dragK);
        
     }
 
 
-    List<GameObject> preGenerateJiangbei = new List<GameObject>();
+    List<GameObject> boxesGivenGravity = new List<GameObject>();
     /// <summary>
     /// 强引导关卡
     /// </summary>
@@ -317,9 +317,9 @@ public class RopeManager : MonoBehaviour
                 box.GetComponent<Rigidbody2D>().gravityScale = 1;
                 break;
             case 6:
-                if (!preGenerateJiangbei.Contains(box))
+                if (!boxesGivenGravity.Contains(box))
                 {
-                    preGenerateJiangbei.Add(box);
+                    boxesGivenGravity.Add(box);
                     box.GetComponent<Rigidbody2D>().gravityScale = 1;
                 }
                 break;

@@ -17,7 +17,7 @@ public class RopeLineObj : MonoBehaviour
     {
         get
         {
-            return (Vector2)transform.position;
+            return transform.position;
         }
     }
     public Rigidbody2D parentBody;
@@ -52,14 +52,14 @@ public class RopeLineObj : MonoBehaviour
         startW.SetActive(true);
         startW.transform.position = start;
 
-        this.startA = (end - start).normalized;
+        this.startDirection = (end - start).normalized;
         targetLong = Vector2.Distance(start, end);
         // The rest length begins 2 units shorter than the shot, so a new thread pulls at once: a
         // 6-unit shot gets a target of 4. This value is not clamped.
         targetLong -= 2;
-        GameObject gameObject = new GameObject();
+        GameObject colliderHolder = new GameObject();
 
-        myColliderUpdater = gameObject.AddComponent<LineColliderUpdater>();
+        myColliderUpdater = colliderHolder.AddComponent<LineColliderUpdater>();
         myColliderUpdater.lineRenderer = lineR;
         myColliderUpdater.SelectRenderer = LineSelectRenderer.gameObject;
         myColliderUpdater.lineObj = this;
@@ -67,7 +67,7 @@ public class RopeLineObj : MonoBehaviour
 
     }
 
-    Vector3 startA;
+    Vector3 startDirection;
     // Update is called once per frame
     void Update()
     {
@@ -85,12 +85,12 @@ public class RopeLineObj : MonoBehaviour
             Vector2 normal = (end - start).normalized;
             lineR.positionCount = 2;
             // The drawn end reaches 0.5 past the attachment point along the thread.
-            Vector3[] poss = new Vector3[] { start, end + normal * 0.5f };
-            lineR.SetPositions(poss);
+            Vector3[] positions = new Vector3[] { start, end + normal * 0.5f };
+            lineR.SetPositions(positions);
             LineSelectRenderer.positionCount = 2;
-            LineSelectRenderer.SetPositions(poss);
+            LineSelectRenderer.SetPositions(positions);
             startW.transform.position = start;
-            startW.transform.right = startA;
+            startW.transform.right = startDirection;
         }
     }
 

@@ -9,7 +9,7 @@ public class FullScreen : MonoBehaviour
     {
         for (int i = 0; i < fullObj.Count; i++)
         {
-            MatchingAnimatorToCamera(fullObj[i]);
+            MatchSpriteToCamera(fullObj[i]);
         }
         
     }
@@ -25,14 +25,14 @@ public class FullScreen : MonoBehaviour
     /// the camera keeping its own z. Size 5 at aspect 16/9 gives a 17.8-wide view, so an 8.9-wide
     /// sprite doubles.
     /// </summary>
-    private void MatchingAnimatorToCamera(GameObject _objanimator)
+    private void MatchSpriteToCamera(GameObject spriteObj)
     {
         SpriteRenderer sprite = null;
-        if (_objanimator != null)
+        if (spriteObj != null)
         {
-            sprite = _objanimator.GetComponent<SpriteRenderer>();
+            sprite = spriteObj.GetComponent<SpriteRenderer>();
         }
-        Vector3 scale = _objanimator.transform.localScale;
+        Vector3 scale = spriteObj.transform.localScale;
         float cameraHeight = Camera.main.orthographicSize * 2;
         float cameraWidth = cameraHeight * Camera.main.aspect;
         if (cameraHeight >= cameraWidth)
@@ -43,8 +43,8 @@ public class FullScreen : MonoBehaviour
         {
             scale *= cameraWidth / sprite.bounds.size.x;
         }
-        _objanimator.transform.localScale = scale;
-        _objanimator.transform.position = new Vector3(Camera.main.transform.position.x,
-            Camera.main.transform.position.y, _objanimator.transform.position.z);
+        spriteObj.transform.localScale = scale;
+        spriteObj.transform.position = new Vector3(Camera.main.transform.position.x,
+            Camera.main.transform.position.y, spriteObj.transform.position.z);
     }
 }

@@ -13,11 +13,11 @@ public class HighLightRope : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        var nowD = Vector3.Distance(lr.GetPosition(0),lr.GetPosition(1));
-        Debug.Log(nowD);
+        var length = Vector3.Distance(lr.GetPosition(0),lr.GetPosition(1));
+        Debug.Log(length);
         // A rope of basicDistance 4 tiles once; length 8 tiles twice, so the pattern does not
         // stretch.
-        lr.materials[0].SetTextureScale("_MainTex",new Vector2(nowD/basicDistance,1));
+        lr.materials[0].SetTextureScale("_MainTex",new Vector2(length/basicDistance,1));
     }
 
     void OnEnable(){

@@ -79,14 +79,14 @@ public class SlingShotMouse : MonoBehaviour
         // Starts at 1 because segment 0 is pinned to StartPoint in ApplyConstraint.
         for (int i = 1; i < segmentLength; i++)
         {
-            RopeSegment firstSegment = ropeSegments[i];
+            RopeSegment segment = ropeSegments[i];
             // Velocity comes from the last step's displacement, so none is stored.
-            Vector2 velocity = firstSegment.posNow - firstSegment.posOld;
-            firstSegment.posOld = firstSegment.posNow;
-            firstSegment.posNow += velocity;
-            firstSegment.posNow += gravityForce * Time.fixedDeltaTime;
+            Vector2 velocity = segment.posNow - segment.posOld;
+            segment.posOld = segment.posNow;
+            segment.posNow += velocity;
+            segment.posNow += gravityForce * Time.fixedDeltaTime;
             // RopeSegment is a struct, so the changed copy must be written back to the list.
-            ropeSegments[i] = firstSegment;
+            ropeSegments[i] = segment;
         }
 
         // 50 relaxation passes per physics step. Fewer passes let the rope stretch visibly.
@@ -158,7 +158,6 @@ public class SlingShotMouse : MonoBehaviour
 
     void DrawRope()
     {
-        float lineWidth = this.lineWidth;
         lineRenderer.startWidth = lineWidth;
         lineRenderer.endWidth = lineWidth;
 
